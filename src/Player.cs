@@ -107,6 +107,7 @@ public class Player : MonoBehaviour
                 GameController.instance.ps.transform.position = transform.position;
                 GameController.instance.ps.Play();
                 dir = Vector3.up;
+                StartCoroutine(IEVariant());
                 PlayerPos.instance.canMove = false;
                 if (GameController.instance.isGameStart == false && GameController.score > 0)
                 {
@@ -147,6 +148,7 @@ public class Player : MonoBehaviour
                     GameController.instance.ps.transform.position = transform.position;
                     GameController.instance.ps.Play();
                     dir = Vector3.up;
+                    StartCoroutine(IEVariant());
                     PlayerPos.instance.canMove = false;
                     Pillar.pillarList[0].DesBarriers(true);
                     AudioController.instance.audiosource.Stop();
@@ -167,6 +169,7 @@ public class Player : MonoBehaviour
                     GameController.instance.ps.transform.position = transform.position;
                     GameController.instance.ps.Play();
                     dir = Vector3.up;
+                    StartCoroutine(IEVariant());
                     PlayerPos.instance.canMove = false;
                     Pillar.pillarList[0].DesBarriers(true);
                     AudioController.instance.audiosource.Stop();
@@ -187,6 +190,7 @@ public class Player : MonoBehaviour
                     GameController.instance.ps.transform.position = transform.position;
                     GameController.instance.ps.Play();
                     dir = Vector3.up;
+                    StartCoroutine(IEVariant());
                     PlayerPos.instance.canMove = false;
                     Pillar.pillarList[0].DesBarriers(true);
                     AudioController.instance.audiosource.Stop();
