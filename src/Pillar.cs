@@ -46,10 +46,9 @@ public class Pillar : MonoBehaviour
         GameObject pillar = Instantiate(ResManage.pillar);
         pillar.transform.parent = GameController.instance.rotateBarrier;
         // Pillars stack 4 units apart downward, so pillarNum 3 sits at y = -12.
-        pillar.transform.position = Vector3.zero + Vector3.down * 4 * pillarNum;
+        pillar.transform.position = Vector3.down * 4 * pillarNum;
         // Materials come in sets of five per colour, so colour 1 uses entries 10 and 9.
-        Material[] mas = new Material[2] { ResManage.barrierMaterial[5 + GameController.colorNum * 5], ResManage.barrierMaterial[4 + GameController.colorNum * 5] };
-        pillar.GetComponent<MeshRenderer>().materials = mas;
+        pillar.GetComponent<MeshRenderer>().materials = new Material[2] { ResManage.barrierMaterial[5 + GameController.colorNum * 5], ResManage.barrierMaterial[4 + GameController.colorNum * 5] };
         //起始柱子设定
         if (pillarNum == 0)
         {
@@ -59,10 +58,10 @@ public class Pillar : MonoBehaviour
         {
             pillar.transform.eulerAngles = Vector3.up * Random.Range(0, 360);
         }
-        Pillar pillarNext = pillar.AddComponent<Pillar>();
-        pillarNext.pillarNum = pillarNum;
-        pillarNext.barrierTierNum = barrierTierNum;
-        pillarList.Add(pillarNext);
+        Pillar newPillar = pillar.AddComponent<Pillar>();
+        newPillar.pillarNum = pillarNum;
+        newPillar.barrierTierNum = barrierTierNum;
+        pillarList.Add(newPillar);
         GameController.instance.pillarNum++;
     }
 
@@ -75,25 +74,25 @@ public class Pillar : MonoBehaviour
             barrierAngle = 0;
         }
         // Walks clockwise in 45° steps until -360°. From -45° with no gaps that gives seven
-        // barriers, -45° to -315°. rCheck starts true, so the first slot is always filled. A gap
+        // barriers, -45° to -315°. afterGap starts true, so the first slot is always filled. A gap
         // needs a filled slot before it, so two gaps never touch. First and last tiers get no
         // gaps.
-        bool rCheck = true;
+        bool afterGap = true;
         while (barrierAngle > -360)
         {
-            int rf = Random.Range(0, 10);
-            if (rf <= 2 && !rCheck)
+            int gapRoll = Random.Range(0, 10);
+            if (gapRoll <= 2 && !afterGap)
             {
                 if (barrierAngle - 45 > -360 && barrierTierNum != 0 && barrierTierNum != GameController.maxBarrierTierNum)
                 {
                     // 一定要首个墙角一定要带，随机数为0-2时生成空
                     barrierAngle -= 45;
-                    rCheck = true;
+                    afterGap = true;
                 }
             }
             else
             {
-                rCheck = false;
+                afterGap = false;
             }
             Barrier.CreateGoodBarrier(Vector3.up * barrierAngle, transform, 0);
             barrierAngle -= 45;
@@ -105,19 +104,19 @@ public class Pillar : MonoBehaviour
     {
         // Places 0 to 4 hazards. With 0 the loop never runs, so the divisions below never see
         // zero.
-        int rcodeAmout = Random.Range(0, 5);
+        int hazardAmount = Random.Range(0, 5);
         // Each slot spawns with chance (21 + 5 × level) in 100, so it is certain from level 16.
-        for (int i = 0; i < rcodeAmout; i++)
+        for (int i = 0; i < hazardAmount; i++)
         {
             int nextType;
-            int rOperationCode = Random.Range(0, 60);
+            int typeRoll = Random.Range(0, 60);
             // Type 2 appears only in slot 0, from level 8 after 10 passed tiers, with chance (4 +
             // level/5) in 60.
-            if (GameController.instance.passTierNum >= 10 && GameController.instance.level >= 8 && i == 0 && rOperationCode <= 3 + GameController.instance.level / 5)
+            if (GameController.instance.passTierNum >= 10 && GameController.instance.level >= 8 && i == 0 && typeRoll <= 3 + GameController.instance.level / 5)
             {
                 nextType = 2;
             }
-            else if (GameController.instance.level >= 11 && rOperationCode > 10 && rOperationCode < 20 + GameController.instance.level / 5)
+            else if (GameController.instance.level >= 11 && typeRoll > 10 && typeRoll < 20 + GameController.instance.level / 5)
             {
                 nextType = 0;
             }
@@ -128,11 +127,11 @@ public class Pillar : MonoBehaviour
             // 是否产生障碍物
             if (Random.Range(0, 100) <= 20 + GameController.instance.level * 5)
             {
-                if (i * (360 / rcodeAmout + startAngle) < 360)
+                if (i * (360 / hazardAmount + startAngle) < 360)
                 {
                     // Slots spread evenly from startAngle. Four hazards on a -45° start land at
                     // -45°, -135°, -225° and -315°.
-                    Barrier.CreateBadBarrier(new Vector3(0, startAngle + -360 / rcodeAmout * i, 0), transform, nextType);
+                    Barrier.CreateBadBarrier(new Vector3(0, startAngle - 360 / hazardAmount * i, 0), transform, nextType);
                 }
             }
         }
