@@ -29,7 +29,6 @@ public class MemoryPool : MonoBehaviour
     // 出池
     public bool OutMemoryPool(out Barrier barrier, int modelNum)
     {
-        bool intrue = false;
         barrier = null;
 
         for (int i = 0; i < memoryPoolList.Count; i++)
@@ -40,10 +39,9 @@ public class MemoryPool : MonoBehaviour
                 barrier.transform.parent = null;
                 barrier.transform.GetChild(0).GetComponent<MeshCollider>().enabled = true;
                 memoryPoolList.RemoveAt(i);
-                intrue = true;
-                break;
+                return true;
             }
         }
-        return intrue;
+        return false;
     }
 }
