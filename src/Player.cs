@@ -107,7 +107,7 @@ public class Player : MonoBehaviour
                 GameController.instance.ps.transform.position = transform.position;
                 GameController.instance.ps.Play();
                 dir = Vector3.up;
-                StartCoroutine(IEVariant());
+                StartCoroutine(IEDeform());
                 PlayerPos.instance.canMove = false;
                 if (GameController.instance.isGameStart == false && GameController.score > 0)
                 {
@@ -148,7 +148,7 @@ public class Player : MonoBehaviour
                     GameController.instance.ps.transform.position = transform.position;
                     GameController.instance.ps.Play();
                     dir = Vector3.up;
-                    StartCoroutine(IEVariant());
+                    StartCoroutine(IEDeform());
                     PlayerPos.instance.canMove = false;
                     Pillar.pillarList[0].DesBarriers(true);
                     AudioController.instance.audiosource.Stop();
@@ -169,7 +169,7 @@ public class Player : MonoBehaviour
                     GameController.instance.ps.transform.position = transform.position;
                     GameController.instance.ps.Play();
                     dir = Vector3.up;
-                    StartCoroutine(IEVariant());
+                    StartCoroutine(IEDeform());
                     PlayerPos.instance.canMove = false;
                     Pillar.pillarList[0].DesBarriers(true);
                     AudioController.instance.audiosource.Stop();
@@ -190,7 +190,7 @@ public class Player : MonoBehaviour
                     GameController.instance.ps.transform.position = transform.position;
                     GameController.instance.ps.Play();
                     dir = Vector3.up;
-                    StartCoroutine(IEVariant());
+                    StartCoroutine(IEDeform());
                     PlayerPos.instance.canMove = false;
                     Pillar.pillarList[0].DesBarriers(true);
                     AudioController.instance.audiosource.Stop();
@@ -211,7 +211,7 @@ public class Player : MonoBehaviour
         AudioController.instance.audiosource.PlayOneShot(AudioController.instance.victorysource);
         GameController.instance.isGameOver = true;
         dir = Vector3.zero;
-        UIController.instance.lastLevelImage.sprite = Resources.Load<Sprite>("png/" + 1);
+        UIController.instance.lastLevelImage.sprite = Resources.Load<Sprite>("png/1");
         // Levels below 5 use the colour set equal to the level. Later levels pick a different one
         // of sets 0–4 at random.
         if (GameController.instance.level < 5)
@@ -222,10 +222,10 @@ public class Player : MonoBehaviour
         {
             while (true)
             {
-                int nextCrossColorNum = Random.Range(0, 5);
-                if (nextCrossColorNum != GameController.colorNum)
+                int nextColorNum = Random.Range(0, 5);
+                if (nextColorNum != GameController.colorNum)
                 {
-                    GameController.colorNum = nextCrossColorNum;
+                    GameController.colorNum = nextColorNum;
                     break;
                 }
             }
@@ -254,17 +254,17 @@ public class Player : MonoBehaviour
 
         // Fades from set entry 3 to entry 1 in 20 equal steps, one per frame. The last step lands
         // on the target and ends without a further yield.
-        Color f = (ResManage.barrierMaterial[1 + GameController.colorNum * 5].color - mr.material.color) / 20;
+        Color step = (ResManage.barrierMaterial[1 + GameController.colorNum * 5].color - mr.material.color) / 20;
         for (int i = 1; ; i++)
         {
-            mr.material.color += f;
+            mr.material.color += step;
             if (i == 20) break;
             yield return 0;
         }
     }
 
     // 踩到方块后的形变
-    private IEnumerator IEVariant()
+    private IEnumerator IEDeform()
     {
         // Squashes to 0.8 high, then stretches 0.1 per frame up to 2. Snaps back to 1.5 once the
         // ball starts falling.
